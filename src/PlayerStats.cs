@@ -97,7 +97,7 @@ public class PlayerStats : MonoBehaviour
             // effect only once.
             currentLives--;
 
-            GameSFXController.instance.PlayPlayerHitSFX();
+            GameSFXController.instance.PlayPlayerHitSFX(false);
             canTakeDamage = false;
 
             if (currentLives <= 0)
@@ -119,7 +119,7 @@ public class PlayerStats : MonoBehaviour
                     deathEffectDone = true;
 
                     //play special death sfx
-                    GameSFXController.instance.PlayPlayerDeadSFX();
+                    GameSFXController.instance.PlayPlayerDeadSFX(false);
                 }
             }
 
@@ -180,7 +180,7 @@ public class PlayerStats : MonoBehaviour
                     // frame while full.
                     if (currentEnergy == maxEnergy)
                     {
-                        GameSFXController.instance.PlayXmitChargedSFX();
+                        GameSFXController.instance.PlayXmitChargedSFX(false);
                         currentEnergy = maxEnergy;
                     }
 

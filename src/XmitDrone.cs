@@ -67,7 +67,7 @@ public class XmitDrone : MonoBehaviour
         if(distanceFromPlayer >= maxLaunchDistance)
         {
             reachedPoint = true;
-            GameSFXController.instance.PlayXmitDroneReachedDestination();
+            GameSFXController.instance.PlayXmitDroneReachedDestination(false);
         }
 
     }

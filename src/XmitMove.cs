@@ -60,7 +60,7 @@ public class XmitMove : MonoBehaviour
 
             hangComplete = false;
 
-            GameSFXController.instance.PlayXmitCompleteSFX();
+            GameSFXController.instance.PlayXmitCompleteSFX(false);
 
         }
 
@@ -93,7 +93,7 @@ public class XmitMove : MonoBehaviour
 
             if (howCloseToDestination <= AcceptableCloseDistance)
             {
-                GameSFXController.instance.PlayXmitLocationReachedSFX();
+                GameSFXController.instance.PlayXmitLocationReachedSFX(false);
                 currentXmitAction++;
 
                 // Finishing at Count, four stops with the drone, ends the move and clears the

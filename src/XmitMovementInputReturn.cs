@@ -56,7 +56,7 @@ public class XmitMovementInputReturn : MonoBehaviour
 
 
                                 //play sound effect for selecting location
-                                GameSFXController.instance.PlayXmitLocationSelectionSFX();
+                                GameSFXController.instance.PlayXmitLocationSelectionSFX(false);
 
 
 
