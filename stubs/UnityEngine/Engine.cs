@@ -19,6 +19,7 @@ namespace UnityEngine
         // Destroys every object and builds the scene at once, for the host's start.
         public static void Start(string scene)
         {
+            Application.hasQuit = false;
             SceneManager.LoadScene(scene);
             SceneManager.LoadPending();
         }
