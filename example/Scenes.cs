@@ -11,11 +11,13 @@ public static class Scenes
     // What the screen shows, kept from the last build of each scene.
     public static GameObject menuControls, creditsPanel, optionsPanel, loadingText;
     public static Dropdown resolutionDropdown;
-    public static AudioMixer audioMixer;
+    // An asset, so it keeps its values from one scene to the next.
+    public static readonly AudioMixer audioMixer = new AudioMixer();
     public static GameObject pausePanel, gameOverPanel, storyText, endingText;
-    public static GameObject player, cam, world, worldZones, prefabs;
+    public static GameObject player, cam, world, worldZones;
     public static Image healthFill, energyFill;
 
+    static GameObject prefabs;
     static bool registered;
 
     public static void Register()
@@ -87,7 +89,7 @@ public static class Scenes
         menu.mainMenuPanelControls = menuControls;
 
         Options options = Make("Options").AddComponent<Options>();
-        options.audioMixer = audioMixer = new AudioMixer();
+        options.audioMixer = audioMixer;
         options.resolutionDropdown = resolutionDropdown;
         options.optionsPanel = optionsPanel;
     }

@@ -93,10 +93,10 @@ public class JobTests
     {
         Play.Load("Game");
         Play.Run("- 0.1");
-        Transform zones = Scenes.worldZones.transform;
-        var laid = Enumerable.Range(0, zones.childCount).Select(i => (zones.GetChild(i).name, zones.GetChild(i).position.x));
-        Assert.Equal(new[] { ("XmitZone1", 60f), ("SmallZone1", 125f), ("SmallZone2", 150f), ("SmallZone3", 175f), ("XmitZone2", 200f),
-            ("SmallZone4", 265f), ("SmallZone5", 290f), ("SmallZone6", 315f), ("XmitZone3", 340f) }, laid);
+        var offsets = new[] { ("XmitZone1", 60f), ("SmallZone1", 125f), ("SmallZone2", 150f), ("SmallZone3", 175f), ("XmitZone2", 200f),
+            ("SmallZone4", 265f), ("SmallZone5", 290f), ("SmallZone6", 315f), ("XmitZone3", 340f) };
+        Assert.Equal(9, Scenes.worldZones.transform.childCount);
+        Assert.All(offsets, zone => Assert.Equal((Scenes.worldZones.transform, zone.Item2), (GameObject.Find(zone.Item1).transform.parent, GameObject.Find(zone.Item1).transform.position.x)));
     }
 
     [Fact]

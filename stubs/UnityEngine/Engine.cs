@@ -12,7 +12,7 @@ namespace UnityEngine
 {
     public static class Engine
     {
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
 
         internal static readonly List<GameObject> pendingDestroy = new List<GameObject>();
 

@@ -298,8 +298,6 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
-        public Transform GetChild(int index) => children[index];
-
         public void SetParent(Transform newParent)
         {
             Vector3 world = position;

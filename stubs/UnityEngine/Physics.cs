@@ -2,7 +2,6 @@
 // messages, raycasts and an orthographic camera looking along +z.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine
 {
@@ -70,16 +69,9 @@ namespace UnityEngine
 
         static (int, int) Pair(Collider a, Collider b) => a.id < b.id ? (a.id, b.id) : (b.id, a.id);
 
-        public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
+        public static void IgnoreCollision(Collider collider1, Collider collider2)
         {
-            if (ignore)
-            {
-                ignored.Add(Pair(collider1, collider2));
-            }
-            else
-            {
-                ignored.Remove(Pair(collider1, collider2));
-            }
+            ignored.Add(Pair(collider1, collider2));
         }
 
         // Each pair that starts to overlap this frame, and is not ignored, gets OnCollisionEnter
