@@ -85,10 +85,7 @@ namespace UnityEngine
         static GameObject Copy(GameObject original, Transform parent)
         {
             var map = new Dictionary<Object, Object>();
-            GameObject copy = CopyTree(original, map);
-            Vector3 local = original.transform.localPosition;
-            copy.transform.SetParent(parent);
-            copy.transform.localPosition = local;
+            GameObject copy = CopyTree(original, parent, map);
             // References that point inside the original now point to the copy's parts.
             foreach (Object made in map.Values)
             {
@@ -106,10 +103,13 @@ namespace UnityEngine
             return copy;
         }
 
-        static GameObject CopyTree(GameObject original, Dictionary<Object, Object> map)
+        // The copy keeps the original's local offset under its parent.
+        static GameObject CopyTree(GameObject original, Transform parent, Dictionary<Object, Object> map)
         {
             var copy = new GameObject(original.name);
             copy.SetActiveQuietly(original.activeSelf);
+            copy.transform.SetParent(parent);
+            copy.transform.localPosition = original.transform.localPosition;
             copy.transform.rotation = original.transform.rotation;
             map[original] = copy;
             map[original.transform] = copy.transform;
@@ -129,9 +129,7 @@ namespace UnityEngine
             }
             foreach (Transform child in original.transform.children)
             {
-                GameObject childCopy = CopyTree(child.gameObject, map);
-                childCopy.transform.SetParent(copy.transform);
-                childCopy.transform.localPosition = child.localPosition;
+                CopyTree(child.gameObject, copy.transform, map);
             }
             return copy;
         }
