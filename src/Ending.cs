@@ -28,8 +28,9 @@ public class Ending : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Once End is set the position check stops, so the end music starts only once.
-        if(gameMode.mode != GameMode.GMode.End)
+        // Once End is set the position check stops, so the end music starts only once; a pause
+        // during the ending leaves it stopped.
+        if(gameMode.mode != GameMode.GMode.End && gameMode.mode != GameMode.GMode.Pause)
         {
             CheckWorldPosition();
         }

@@ -38,8 +38,8 @@ public class GameMode : MonoBehaviour
         switch(mode)
         {
             case GMode.Normal:
-                // Every unpaused mode restores timeScale, so leaving Pause resumes time on the
-                // next frame.
+                // Normal, Xmit and Dead keep timeScale at 1; ClosePausePanel restores it for the
+                // other modes.
                 Time.timeScale = 1;
                 break;
             case GMode.Xmit:
@@ -101,5 +101,6 @@ public class GameMode : MonoBehaviour
     {
         mode = previousMode;
         pausePanel.SetActive(false);
+        Time.timeScale = 1;
     }
 }

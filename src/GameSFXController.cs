@@ -24,6 +24,9 @@ public class GameSFXController : MonoBehaviour
 
     private void Awake()
     {
+        // Needs an AudioSource on the same object; every Play method uses this one source. Set in
+        // Awake so other objects' Start, such as Intro's, can already play through it.
+        audioSource = GetComponent<AudioSource>();
         // A second instance logs the error and leaves the first in place.
         if (instance != null)
         {
@@ -35,8 +38,7 @@ public class GameSFXController : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // Needs an AudioSource on the same object; every Play method uses this one source.
-        audioSource = GetComponent<AudioSource>();
+        
     }
 
     /// <summary>

@@ -170,9 +170,7 @@ public class PlayerStats : MonoBehaviour
             {
                 currentTimer += Time.deltaTime;
 
-                // Strictly greater, so a frame landing exactly on one second waits one more frame
-                // before the point is added.
-                if (currentTimer > oneSecondtimer)
+                if (currentTimer >= oneSecondtimer)
                 {
                     currentEnergy++;
 

@@ -158,13 +158,19 @@ public class JobTests
         Play.StartLevel();
         Play.LaunchAndPick();
         Play.Until(() => Play.Mode == GameMode.GMode.Normal);
+        // Frames that add up to exactly one second still give a point each second.
+        for (int i = 0; i < 8; i++)
+        {
+            Engine.RunFrame(0.25f);
+        }
+        Assert.Equal(0.2f, Scenes.energyFill.fillAmount);
         // Below full energy Space launches nothing.
         Play.Run("Space 0.1");
         Assert.Equal(GameMode.GMode.Normal, Play.Mode);
         Play.Run("W 3", "- 2");
-        Assert.Equal(0.5f, Scenes.energyFill.fillAmount);
+        Assert.Equal(0.7f, Scenes.energyFill.fillAmount);
         Assert.Equal(0, Play.Count("sound: xmitCharged"));
-        Play.Run("- 5.5");
+        Play.Run("- 3.5");
         Assert.Equal(1f, Scenes.energyFill.fillAmount);
         Assert.Equal(1, Play.Count("sound: xmitCharged"));
         Play.Run("Space 0.1");
@@ -244,7 +250,14 @@ public class JobTests
         Play.Run("W 3");
         Play.Until(() => Play.Mode == GameMode.GMode.End);
         Assert.True(Scenes.world.transform.position.x <= -195);
-        Play.Run("- 3");
+        // A pause holds the ending without starting it again; closing it lets the ending go on.
+        Play.Run("Escape 0.1");
+        float size = Play.Cam.orthographicSize;
+        Play.Run("- 1");
+        Assert.Equal(GameMode.GMode.Pause, Play.Mode);
+        Assert.Equal(size, Play.Cam.orthographicSize);
+        Play.Run("Escape 0.1", "- 3");
+        Assert.False(Scenes.pausePanel.activeSelf);
         Assert.True(Scenes.endingText.activeSelf);
         Assert.Equal(1, Play.Count("sound: endMusic"));
         Assert.True(Play.Cam.orthographicSize > 19);
