@@ -50,7 +50,7 @@ public class XmitMove : MonoBehaviour
 
         xmitMoveLocations.Add(xmitMoveLocation);
 
-        if(xmitMoveLocations.Count == 3)
+        if(xmitMoveLocations.Count == maxXmitActions)
         {
             // The drone becomes the last stop, so SetDrone must have been called before the third
             // point arrives.
