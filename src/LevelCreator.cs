@@ -26,7 +26,7 @@ public class LevelCreator : MonoBehaviour
         // Zones are laid end to end along x from the container's position; each step adds the
         // length of the zone just placed.
         Vector3 nextSpawnPos = worldZones.transform.position;
-        Quaternion nextSpawnRot = new Quaternion(0, 0, 0, 1);
+        Quaternion nextSpawnRot = Quaternion.identity;
 
         // The first 60 units stay free for the intro. Offsets: XmitZone1 at +60, SmallZone1 at
         // +125, XmitZone2 at +200, XmitZone3 at +340.

@@ -46,7 +46,7 @@ public class XmitMovementInputReturn : MonoBehaviour
                                 inputY = hit.point.y;
                                 Debug.Log("Mouse Click at location: (X:" + inputX.ToString() + " Y:" + inputY.ToString() + ")");
 
-                                GameObject newPoint = Instantiate(pointPrefab, hit.point, new Quaternion(0, 0, 0, 1));
+                                GameObject newPoint = Instantiate(pointPrefab, hit.point, Quaternion.identity);
 
                                 newPoint.transform.SetParent(xmitMovementPointHolder.transform);
 
