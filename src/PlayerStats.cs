@@ -77,11 +77,11 @@ public class PlayerStats : MonoBehaviour
         }
 
         //set health bar to match CurrentLives
-        float healthBar = (float)currentLives / (float)MaxLives;
+        float healthBar = (float)currentLives / MaxLives;
         healthFill.fillAmount = healthBar;
 
         //set energy bar to match CurrentEnergy
-        float energyBar = (float)currentEnergy / (float)maxEnergy;
+        float energyBar = (float)currentEnergy / maxEnergy;
         energyFill.fillAmount = energyBar;
 
         
@@ -114,8 +114,8 @@ public class PlayerStats : MonoBehaviour
                     Destroy(baseModel);
                     Destroy(particleTrail);
 
-                    GameObject deathParticleEffect = Instantiate(deathParticle, this.transform);
-                    GameObject deathModel = Instantiate(deadModel, this.transform);
+                    Instantiate(deathParticle, this.transform);
+                    Instantiate(deadModel, this.transform);
                     deathEffectDone = true;
 
                     //play special death sfx
