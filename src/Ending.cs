@@ -55,8 +55,7 @@ public class Ending : MonoBehaviour
     {
         var targetZoom = 20.0f;
         // Eases toward size 20; each frame closes 2*deltaTime of the remaining gap.
-        var zoom = Mathf.Lerp(cam.orthographicSize, targetZoom, 2.0f * Time.deltaTime);
-        cam.orthographicSize = zoom;
+        cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, targetZoom, 2.0f * Time.deltaTime);
         // The camera pans right until the player sits in the left tenth of the view.
         if (cam.WorldToViewportPoint(player.transform.position).x > 0.1f)
         {

@@ -104,9 +104,7 @@ public class MoveCamera : MonoBehaviour
         // Runs only after the drone reaches its point; FollowXmit handles the flight before that.
         if(xmitDrone.GetComponent<XmitDrone>().GetReachedPoint() == true)
         {
-            var targetZoom = maxCameraZoom;
-            var zoom = Mathf.Lerp(cam.orthographicSize, targetZoom, 2.0f * Time.deltaTime);
-            cam.orthographicSize = zoom;
+            cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, maxCameraZoom, 2.0f * Time.deltaTime);
             // The camera pans left until the drone sits in the right tenth of the view.
             if (cam.WorldToViewportPoint(xmitDrone.transform.position).x < 0.9f)
             {
@@ -168,8 +166,7 @@ public class MoveCamera : MonoBehaviour
 
             if(cameraSizeNeedsReset)
             {
-                var zoom = Mathf.Lerp(cam.orthographicSize, defaultCameraZoom, Time.deltaTime);
-                cam.orthographicSize = zoom;
+                cam.orthographicSize = Mathf.Lerp(cam.orthographicSize, defaultCameraZoom, Time.deltaTime);
                 // The Lerp only nears 10 and would not reach it, so within 0.9 it snaps to 10.
                 if(cam.orthographicSize <= 10.9f)
                 {
